@@ -1,0 +1,32 @@
+namespace Fiskal.Enums
+{
+    internal enum ErrorCodes
+    {
+        NoError,
+        LineTooLong,
+        DirectoryNotFound,
+        FileNotFound,
+        IOError,
+        OutOfMemory,
+        UnauthorizedAccess,
+        InvalidPath,
+        PathTooLong,
+        InsufficientPermissions,
+        CommunicationFault,
+        ServerError,
+        NoSignature,
+        NoCertificate,
+        InvalidSignature,
+        NoResponse,
+        InvalidDateFormat,
+        InvalidNumberFormat,
+        InvalidFieldValue,
+        InvalidData,
+        InvalidRowValues,
+        InvalidRequest,
+        Other,
+        IncorrectLineCount,
+        InvalidArguments,
+        UnauthorizedUsage
+    }
+}

@@ -1,0 +1,12 @@
+namespace Fiskal.Enums
+{
+    internal enum InputFileType
+    {
+        PoslovniProstor,
+        Racun,
+        Echo,
+        Provjera,
+        PrateciDokument,
+        RacunSaPratecimDokumentom
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fiskal.Enums
+{
+    internal enum PoslovniProstorTip
+    {
+        SAdresom,
+        BezAdrese,
+        Nijedan
+    }
+}

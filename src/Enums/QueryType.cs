@@ -1,0 +1,9 @@
+namespace Fiskal.Enums
+{
+    internal enum QueryType
+    {
+        Receipt,
+        Shop,
+        Echo
+    }
+}

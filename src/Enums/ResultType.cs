@@ -1,0 +1,11 @@
+namespace Fiskal.Enums
+{
+    internal enum ResultType
+    {
+        InputError,
+        ServerError,
+        TransferError,
+        CertificateError,
+        Success
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using Fiskal.Logs;
+
+namespace Fiskal
+{
+    static class ErrorLogXT
+    {
+        public static string SerializeLog(this ErrorLog errLog)
+        {
+            string s = "";
+            foreach (LogError l in errLog.Entries)
+            {
+                s = s + l.ErrorCode.ToString() + ";" + l.Message.Replace(';', '|');
+            }
+            return s;
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+
+namespace Fiskal.Helpers
+{
+    internal static class ZkiGenerator
+    {
+        public static string GenerateZki(string oib, DateTime datum, string brojcanaOznakaDokumenta,
+            string oznakaPoslovnogPartnera, string oznakaNaplatnogUredjaja, string iznosUkupno)
+        {
+            var sb = new StringBuilder();
+
+            sb.Append(oib);
+            sb.Append(datum.ToString("dd.MM.yyyy HH:mm:ss"));
+            sb.Append(brojcanaOznakaDokumenta);
+            sb.Append(oznakaPoslovnogPartnera);
+            sb.Append(oznakaNaplatnogUredjaja);
+            sb.Append(iznosUkupno);
+
+            var certifikat = FiskSecurity.FetchCertificate();
+            FiskSecurity.CheckIfCertificateIsValid(certifikat);
+
+            RSACryptoServiceProvider key = (RSACryptoServiceProvider) certifikat.PrivateKey;
+
+            byte[] data = Encoding.ASCII.GetBytes(sb.ToString());
+
+            return GetMd5(key.SignData(data, new SHA1CryptoServiceProvider()));
+        }
+
+        private static string GetMd5(byte[] sign)
+        {
+            var hash = MD5.Create().ComputeHash(sign);
+         
+
+            var sb = new StringBuilder();
+
+            int length = hash.Length;
+            for (int i = 0; i < length; i++)
+            {
+                sb.Append(hash[i].ToString("x2"));
+            }
+
+            return sb.ToString();
+        }
+    }
+}

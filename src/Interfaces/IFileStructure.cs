@@ -1,0 +1,8 @@
+namespace Fiskal.Interfaces
+{
+    internal interface IFileStructure
+    {
+        string Content { get; }
+        IFileStructure SignAndSend();
+    }
+}

@@ -1,0 +1,11 @@
+using Fiskal.Structures.Part;
+
+namespace Fiskal.Interfaces
+{
+    internal interface IPart
+    {
+        string[] Params { set; }
+
+        PorezType GetTax();
+    }
+}

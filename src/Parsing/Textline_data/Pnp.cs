@@ -1,0 +1,11 @@
+/*
+ * Consumption-tax entry; all three values are parsed by Porez.
+ */
+namespace Fiskal.Parsing.Textline_data
+{
+    //Ovaj parametar se pojavlja 0..1 puta u "message/zaglavlje/"
+    internal class Pnp : Porez
+    {
+        public static int PropertyCount => 3;
+    }
+}

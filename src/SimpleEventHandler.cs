@@ -1,0 +1,4 @@
+namespace Fiskal
+{
+    public delegate void SimpleEventHandler();
+}
