@@ -15,7 +15,7 @@ namespace Fiskal
             return dt.ToString("yyyy-MM-dd HH:mm:ss.fffffff 'UTC'");
         }
 
-        public static void SetFirstLine(QueryType qt, string parameter)
+        public static void SetFirstLine(QueryType qt, string parameter = null)
         {
             const string MsgRacun = "Račun";
             const string MsgProstor  = "Poslovni prostor";
@@ -41,7 +41,7 @@ namespace Fiskal
                 firstline = timestamp + " " + qtstring + " " + parameter;
         }
 
-        public static void SetSecondLine(ResultType rt, string parameter)
+        public static void SetSecondLine(ResultType rt, string parameter = null)
         {
             const string MsgInputError = "Greška ulaza";
             const string MsgServerError = "Greška servera";

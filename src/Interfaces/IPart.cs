@@ -1,5 +1,3 @@
-using Fiskal.Structures.Part;
-
 namespace Fiskal.Interfaces
 {
     internal interface IPart

@@ -6,6 +6,7 @@
  * writes an InputError to HistoryLog and throws a FiskException naming the offending parameter.
  */
 using System;
+using System.IO;
 using Fiskal.Enums;
 
 namespace Fiskal.Parsing.Textline_data
