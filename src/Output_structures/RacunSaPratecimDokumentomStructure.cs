@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Xml;
 
 namespace Fiskal.Output_structures
@@ -9,11 +10,15 @@ namespace Fiskal.Output_structures
         {
         }
 
+        protected override Enums.InputFileType InputFileType => Enums.InputFileType.RacunSaPratecimDokumentom;
+
         protected RacunPDType RacunPdType
         {
             get
             {
                 var rt = GetRacunType();
+                // Values 17 (JirPD) and 18 (ZkiPD) of line 1, each sent only when given.
+                var pd = new[] { GeneralInfo.JirPd, GeneralInfo.ZastKodPd };
                 var r = new RacunPDType
                 {
                     PrateciDokument = new RacunPDTypePrateciDokument
@@ -22,12 +27,8 @@ namespace Fiskal.Output_structures
                         {
                             RacunPDTypePrateciDokumentItemsChoiceType3.JirPD,
                             RacunPDTypePrateciDokumentItemsChoiceType3.ZastKodPD
-                        },
-                        Items = new[]
-                        {
-                            null,
-                            "30e79c03c9c31987b3586898f6a5d0fb"
-                        }
+                        }.Where((name, i) => pd[i] != null).ToArray(),
+                        Items = pd.Where(item => item != null).ToArray()
                     },
                     DatVrijeme = rt.DatVrijeme,
                     IznosUkupno = rt.IznosUkupno,

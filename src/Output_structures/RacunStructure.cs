@@ -63,6 +63,12 @@ namespace Fiskal.Output_structures
 
         protected Fiskal.Parsing.Textline_data.GeneralInfo GeneralInfo { get; private set; }
 
+        /// <summary>
+        /// The file type line 1 is parsed as; read in the constructor, before a derived
+        /// constructor runs.
+        /// </summary>
+        protected virtual Fiskal.Enums.InputFileType InputFileType => Fiskal.Enums.InputFileType.Racun;
+
         private int LastLine
         {
             get { return Math.Max(0, Math.Max(PdvLine, Math.Max(PnpLine, Math.Max(OtherTaxesLine, OtherLine)))); }
@@ -86,7 +92,7 @@ namespace Fiskal.Output_structures
 
         protected void GetGeneralInfo(string generaline)
         {
-            GeneralInfo = new Fiskal.Parsing.Textline_data.GeneralInfo(generaline, Fiskal.Enums.InputFileType.Racun);
+            GeneralInfo = new Fiskal.Parsing.Textline_data.GeneralInfo(generaline, InputFileType);
             HistoryLog.SetFirstLine(Fiskal.Enums.QueryType.Receipt, GeneralInfo.BrOznDok + "-" + GeneralInfo.OznakaPoslovnogPartnera + "-" + GeneralInfo.OznakaNaplatnogUredjaja);
         }
 
