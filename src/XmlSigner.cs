@@ -27,13 +27,11 @@ namespace Fiskal
         /// </summary>
         public static bool Demo { get; set; }
 
-        private const string CisDemoUrl = "https://cistest.apis-it.hr:8449/FiskalizacijaServiceTest";
-        private const string CisUrl = "https://cis.porezna-uprava.hr:8449/FiskalizacijaService";
-
         /// <summary>
-        /// Evaluated per call: true selects the test endpoint, false the live one.
+        /// Evaluated per call: true selects the test endpoint, false the live one. Both addresses
+        /// are application settings (Fiskal.exe.config).
         /// </summary>
-        private string ServerUrl => Demo ? CisDemoUrl : CisUrl;
+        private string ServerUrl => Demo ? Properties.Settings.Default.CisDemoUrl : Properties.Settings.Default.CisUrl;
 
         /// <summary>
         /// Milliseconds, copied to HttpWebRequest.Timeout in Send; 10000 means a ten-second limit.

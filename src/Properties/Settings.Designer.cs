@@ -12,5 +12,23 @@ namespace Fiskal.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://cis.porezna-uprava.hr:8449/FiskalizacijaService")]
+        public string CisUrl {
+            get {
+                return ((string)(this["CisUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://cistest.apis-it.hr:8449/FiskalizacijaServiceTest")]
+        public string CisDemoUrl {
+            get {
+                return ((string)(this["CisDemoUrl"]));
+            }
+        }
     }
 }
