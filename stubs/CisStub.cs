@@ -20,12 +20,11 @@ using System.Security;
 using System.Security.Cryptography.Xml;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using System.Xml;
 
 namespace CisStub
 {
-    public static class Program
+    static class Program
     {
         const string Soap = "http://schemas.xmlsoap.org/soap/envelope/";
         const string F73 = "http://www.apis-it.hr/fin/2012/types/f73";
@@ -33,30 +32,12 @@ namespace CisStub
         static void Main(string[] args)
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 8449;
-            Start(port);
-            Console.WriteLine("CIS stand-in listening on http://127.0.0.1:{0}/", port);
-            Thread.Sleep(Timeout.Infinite);
-        }
-
-        /// <summary>
-        /// Starts answering on the port in a background thread; Stop the listener to end it.
-        /// </summary>
-        public static HttpListener Start(int port)
-        {
             var listener = new HttpListener();
             listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
             listener.Start();
-            new Thread(() =>
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext context;
-                    try { context = listener.GetContext(); }
-                    catch (Exception) { return; }
-                    Handle(context);
-                }
-            }) { IsBackground = true }.Start();
-            return listener;
+            Console.WriteLine("CIS stand-in listening on http://127.0.0.1:{0}/", port);
+            while (true)
+                Handle(listener.GetContext());
         }
 
         static void Handle(HttpListenerContext context)
