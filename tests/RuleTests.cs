@@ -11,15 +11,9 @@ namespace Fiskal.Tests
     /// The rules the jobs rest on: arguments, the input format, amounts and dates, line 1 of a
     /// receipt, the business-premises line and code pages.
     /// </summary>
-    [Collection("Fiskal.exe")]
     public class RuleTests
     {
         const string Line1 = "12345678903;1;18.12.2026 10:15:00;P;123;POS1;1;125,5;K;12345678903;0;;10;;;";
-
-        static T Throws<T>(Action action) where T : Exception
-        {
-            return Assert.Throws<T>(() => action());
-        }
 
         [Fact]
         public void ArgumentsAreRead()
@@ -76,7 +70,7 @@ namespace Fiskal.Tests
         public void BadDatesAreRefused(string input)
         {
             Assert.Equal(new DateTime(2026, 12, 18, 10, 15, 0), "18.12.2026 10:15:00".ParseFiskDateTime());
-            Assert.StartsWith("16;Neispravan format datuma", Throws<FiskException>(() => input.ParseFiskDateTime()).Errors);
+            Assert.StartsWith("16;Neispravan format datuma", Assert.Throws<FiskException>(() => input.ParseFiskDateTime()).Errors);
         }
 
         [Fact]
@@ -98,12 +92,12 @@ namespace Fiskal.Tests
         [Fact]
         public void BadReceiptValuesNameTheirField()
         {
-            string errors = Throws<FiskException>(() => new GeneralInfo(Line1.Replace(";P;", ";X;"), InputFileType.Racun)).Errors;
+            string errors = Assert.Throws<FiskException>(() => new GeneralInfo(Line1.Replace(";P;", ";X;"), InputFileType.Racun)).Errors;
             Assert.Contains("19;Nepoznata oznaka slijednosti 'X'.", errors);
             Assert.Contains("18;Neispravna vrijednost na polju 'OznakaSlijednosti (parametar 4)' u retku 1.", errors);
-            Assert.Contains("'Datum (parametar 3)'", Throws<FiskException>(() => new GeneralInfo(Line1.Replace("10:15:00", "10:75:00"), InputFileType.Racun)).Errors);
+            Assert.Contains("'Datum (parametar 3)'", Assert.Throws<FiskException>(() => new GeneralInfo(Line1.Replace("10:15:00", "10:75:00"), InputFileType.Racun)).Errors);
             Assert.Equal("Broj vrijednosti za Pdv mora biti višekratnik broja 3.",
-                Throws<InvalidDataException>(() => new RacunStructure(Line1 + "\n25;100\n\n\n")).Message);
+                Assert.Throws<InvalidDataException>(() => new RacunStructure(Line1 + "\n25;100\n\n\n")).Message);
         }
 
         [Theory]
@@ -113,7 +107,7 @@ namespace Fiskal.Tests
         [InlineData("# samo komentar", "23;Neispravan broj linija u ulaznoj datoteci (učitano 0, mora biti 1).")]
         public void BadBusinessPremisesLinesAreRefused(string line, string errors)
         {
-            Assert.StartsWith(errors.Replace("\n", Environment.NewLine), Throws<FiskException>(() => new PoslovniProstorStructure(line)).Errors);
+            Assert.StartsWith(errors.Replace("\n", Environment.NewLine), Assert.Throws<FiskException>(() => new PoslovniProstorStructure(line)).Errors);
         }
 
         [Fact]
