@@ -10,6 +10,8 @@ namespace Fiskal
             string s = "";
             foreach (LogError l in errLog.Entries)
             {
+                if (s != "")
+                    s = s + Environment.NewLine;
                 s = s + l.ErrorCode.ToString() + ";" + l.Message.Replace(';', '|');
             }
             return s;

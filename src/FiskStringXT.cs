@@ -108,7 +108,7 @@ namespace Fiskal
                 }
             }
             // neispravan zapis datuma
-            FiskException ex = new FiskException("Datum '" + dt + "' nije u ispravnom formatu. Zahtjevani format je 'dd.MM.yyyy hh:mm:ss'.");
+            FiskException ex = new FiskException("Datum '" + dt + "' nije u ispravnom formatu. Zahtjevani format je 'dd.MM.yyyy HH:mm:ss'.");
             ex.AddError(ErrorCodes.InvalidDateFormat, "Neispravan format datuma '" + dt + "'.");
             throw ex;
         }

@@ -11,7 +11,7 @@ namespace Fiskal
         const char SecondLevelSplitter = ';';
         const char EscapeCharacter = '\\';
 
-        public const string RequiredDateTimeFormat = "dd.MM.yyyy hh:mm:ss";
+        public const string RequiredDateTimeFormat = "dd.MM.yyyy HH:mm:ss";
                
         #region PRIVATE_CONSTANTS
 

@@ -154,7 +154,7 @@ namespace Fiskal
                 // FiskException carries its own output parameters and error text, which are
                 // written ahead of the stack trace.
                 string content = ex.OutputParameters + Environment.NewLine + ex.Errors + Environment.NewLine + ex.StackTrace;
-                FullTextWriter.Write(argumentParser.OutputFileName, content, argumentParser.CodePage);
+                FullTextWriter.Write(argumentParser?.OutputFileName ?? ArgumentParser.DefaultOutput, content, argumentParser?.CodePage ?? ArgumentParser.DefaultCodepage);
                 needExit = true;
             }
             catch (Exception ex)
@@ -163,7 +163,7 @@ namespace Fiskal
                 // Record layout: a semicolon, a line break, the fixed code 22 and the message,
                 // then the serialized error log and stack trace, ending with a period.
                 string content = string.Format(";{0}{1};{2}{3}{4}{5}{6}.", Environment.NewLine, 22, ex.Message, Environment.NewLine, ErrorLogXT.SerializeLog(ErrLog), Environment.NewLine, ex.StackTrace);
-                FullTextWriter.Write(argumentParser.OutputFileName, content, argumentParser.CodePage);
+                FullTextWriter.Write(argumentParser?.OutputFileName ?? ArgumentParser.DefaultOutput, content, argumentParser?.CodePage ?? ArgumentParser.DefaultCodepage);
                 needExit = true;
             }
 

@@ -69,8 +69,18 @@ namespace Fiskal.Tests
         [InlineData("18.12.2026")]
         public void BadDatesAreRefused(string input)
         {
-            Assert.Equal(new DateTime(2026, 12, 18, 10, 15, 0), "18.12.2026 10:15:00".ParseFiskDateTime());
+            Assert.Equal(new DateTime(2026, 12, 18, 15, 15, 0), "18.12.2026 15:15:00".ParseFiskDateTime());
+            Assert.Equal("18.12.2026 15:15:00", new DateTime(2026, 12, 18, 15, 15, 0).ToString(InputReformatter.RequiredDateTimeFormat));
             Assert.StartsWith("16;Neispravan format datuma", Assert.Throws<FiskException>(() => input.ParseFiskDateTime()).Errors);
+        }
+
+        [Fact]
+        public void ErrorLogEntriesAreSeparateLines()
+        {
+            var log = new Logs.ErrorLog("FiskLog.LOG");
+            log.AddEntry(new Logs.LogError(1, "a;b"));
+            log.AddEntry(new Logs.LogError(2, "c"));
+            Assert.Equal("1;a|b" + Environment.NewLine + "2;c", log.SerializeLog());
         }
 
         [Fact]

@@ -26,12 +26,15 @@ namespace Fiskal.Helpers
 
             byte[] data = Encoding.ASCII.GetBytes(sb.ToString());
 
-            return GetMd5(key.SignData(data, new SHA1CryptoServiceProvider()));
+            using (var sha1 = new SHA1CryptoServiceProvider())
+                return GetMd5(key.SignData(data, sha1));
         }
 
         private static string GetMd5(byte[] sign)
         {
-            var hash = MD5.Create().ComputeHash(sign);
+            byte[] hash;
+            using (var md5 = MD5.Create())
+                hash = md5.ComputeHash(sign);
          
 
             var sb = new StringBuilder();
