@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using Fiskal.Enums;
 using Fiskal.Factories;
 using Fiskal.Interfaces;
 using Fiskal.Licensing;
@@ -100,7 +101,7 @@ namespace Fiskal
                     if (!ArgumentParser.HaveLicense && !argumentParser.Demo)
                     {
                         Console.WriteLine("Nedozvoljeno korištenje.");
-                        zastita = string.Format(";{0}{1};Nije dozvoljeno korištenje u produkcijske svrhe bez licence.", Environment.NewLine, 25);
+                        zastita = string.Format(";{0}{1};Nije dozvoljeno korištenje u produkcijske svrhe bez licence.", Environment.NewLine, (int)ErrorCodes.UnauthorizedUsage);
                         FullTextWriter.Write("jir.txt", zastita, "CP1250");
                         needExit = true;
                     }
@@ -143,7 +144,7 @@ namespace Fiskal
                 else
                 {
                     Console.WriteLine("Korištenje: " + ApplicationName + " -t [0|1] -i [naziv_datoteke]");
-                    zastita = string.Format(";{0}{1};Neispravni argumenti komandne linije.", Environment.NewLine, 24);
+                    zastita = string.Format(";{0}{1};Neispravni argumenti komandne linije.", Environment.NewLine, (int)ErrorCodes.InvalidArguments);
                     FullTextWriter.Write("jir.txt", zastita, "CP1250");
                     needExit = true;
                 }
@@ -160,9 +161,9 @@ namespace Fiskal
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
-                // Record layout: a semicolon, a line break, the fixed code 22 and the message,
+                // Record layout: a semicolon, a line break, the code Other (22) and the message,
                 // then the serialized error log and stack trace, ending with a period.
-                string content = string.Format(";{0}{1};{2}{3}{4}{5}{6}.", Environment.NewLine, 22, ex.Message, Environment.NewLine, ErrorLogXT.SerializeLog(ErrLog), Environment.NewLine, ex.StackTrace);
+                string content = string.Format(";{0}{1};{2}{3}{4}{5}{6}.", Environment.NewLine, (int)ErrorCodes.Other, ex.Message, Environment.NewLine, ErrorLogXT.SerializeLog(ErrLog), Environment.NewLine, ex.StackTrace);
                 FullTextWriter.Write(argumentParser?.OutputFileName ?? ArgumentParser.DefaultOutput, content, argumentParser?.CodePage ?? ArgumentParser.DefaultCodepage);
                 needExit = true;
             }

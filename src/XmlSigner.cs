@@ -37,7 +37,7 @@ namespace Fiskal
         /// Milliseconds, copied to HttpWebRequest.Timeout in Send; 10000 means a ten-second limit.
         /// EchoStructure also puts this number at the start of its transfer-error history lines.
         /// </summary>
-        public static int Timeout { get; set; } = 10000;
+        public static int Timeout { get; set; } = ArgumentParser.DefaultTimeout;
 
         /// <summary>
         /// Filled only in Send's WebException path, with the XML body the server returned alongside
