@@ -370,11 +370,11 @@ namespace Fiskal
                             $"{Environment.NewLine}DEBUG0022 ({DateTime.Now:HH.mm.ss}): Error end" );
                     }
                 }
-                catch ( Exception exxx )
+                catch ( Exception responseException )
                 {
                     Program.DebugLines.Add(
                         $"DEBUG0023 ({DateTime.Now:HH.mm.ss}): No response" );
-                    ex.AddError( ErrorCodes.CommunicationFault, exxx.Message );
+                    ex.AddError( ErrorCodes.CommunicationFault, responseException.Message );
                     throw ex;
                 }
                 Program.DebugLines.Add(

@@ -39,8 +39,7 @@ namespace Fiskal.Helpers
 
             var sb = new StringBuilder();
 
-            int length = hash.Length;
-            for (int i = 0; i < length; i++)
+            for (int i = 0; i < hash.Length; i++)
             {
                 sb.Append(hash[i].ToString("x2"));
             }

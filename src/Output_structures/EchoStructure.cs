@@ -62,8 +62,7 @@ namespace Fiskal.Output_structures
 
             if ( response != null )
             {
-                var tempDoc = response;
-                var nodeBody = GetNodeByName( "soap:Body", RemoveSoapEnvelope( tempDoc ) );
+                var nodeBody = GetNodeByName( "soap:Body", RemoveSoapEnvelope( response ) );
 
                 nodeBody = GetNodeByName( "tns:EchoResponse", nodeBody.ChildNodes);
                 return nodeBody;
@@ -84,8 +83,7 @@ namespace Fiskal.Output_structures
             // Content is inserted without escaping, so any markup in the input becomes part of the
             // request XML; ProcessResponse's format error tells users to check the input files for
             // XML.
-            string returnValue = "<f73:EchoRequest>" + Content + "</f73:EchoRequest>";
-            return returnValue;
+            return "<f73:EchoRequest>" + Content + "</f73:EchoRequest>";
         }
 
         protected override IFileStructure ProcessResponse( XmlNode xd )
