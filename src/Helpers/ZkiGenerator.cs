@@ -8,14 +8,14 @@ namespace Fiskal.Helpers
     internal static class ZkiGenerator
     {
         public static string GenerateZki(string oib, DateTime datum, string brojcanaOznakaDokumenta,
-            string oznakaPoslovnogPartnera, string oznakaNaplatnogUredjaja, string iznosUkupno)
+            string oznakaPoslovnogProstora, string oznakaNaplatnogUredjaja, string iznosUkupno)
         {
             var sb = new StringBuilder();
 
             sb.Append(oib);
             sb.Append(datum.ToString("dd.MM.yyyy HH:mm:ss"));
             sb.Append(brojcanaOznakaDokumenta);
-            sb.Append(oznakaPoslovnogPartnera);
+            sb.Append(oznakaPoslovnogProstora);
             sb.Append(oznakaNaplatnogUredjaja);
             sb.Append(iznosUkupno);
 

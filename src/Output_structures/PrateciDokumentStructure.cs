@@ -31,7 +31,7 @@ namespace Fiskal.Output_structures
                 {
                     BrOznPD = GeneralInfo.BrOznDok,
                     OznNapUr = GeneralInfo.OznakaNaplatnogUredjaja,
-                    OznPosPr = GeneralInfo.OznakaPoslovnogPartnera
+                    OznPosPr = GeneralInfo.OznakaPoslovnogProstora
                 };
                 return _brojPdType;
             }
@@ -46,7 +46,7 @@ namespace Fiskal.Output_structures
                 if (null != _prateciDokumentType)
                     return _prateciDokumentType;
 
-                ProtectionCode = ZkiGenerator.GenerateZki(GeneralInfo.Oib, GeneralInfo.Datum, GeneralInfo.BrOznDok, GeneralInfo.OznakaPoslovnogPartnera, GeneralInfo.OznakaNaplatnogUredjaja, GeneralInfo.IznosUkupno);
+                ProtectionCode = ZkiGenerator.GenerateZki(GeneralInfo.Oib, GeneralInfo.Datum, GeneralInfo.BrOznDok, GeneralInfo.OznakaPoslovnogProstora, GeneralInfo.OznakaNaplatnogUredjaja, GeneralInfo.IznosUkupno);
 
                 _prateciDokumentType = new PrateciDokumentType
                 {

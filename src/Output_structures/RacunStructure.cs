@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml;
-using TaxType = Fiskal.Parsing.Textline_data.Pdv;
 
 namespace Fiskal.Output_structures
 {
@@ -78,7 +77,7 @@ namespace Fiskal.Output_structures
 
         protected Fiskal.Parsing.Textline_data.Ostalo[] OstaloArray { get; private set; }
 
-        protected TaxType[] PdvArray { get; private set; }
+        protected Fiskal.Parsing.Textline_data.Pdv[] PdvArray { get; private set; }
 
         protected Fiskal.Parsing.Textline_data.Pnp[] PnpArray { get; private set; }
 
@@ -93,7 +92,7 @@ namespace Fiskal.Output_structures
         protected void GetGeneralInfo(string generaline)
         {
             GeneralInfo = new Fiskal.Parsing.Textline_data.GeneralInfo(generaline, InputFileType);
-            HistoryLog.SetFirstLine(Fiskal.Enums.QueryType.Receipt, GeneralInfo.BrOznDok + "-" + GeneralInfo.OznakaPoslovnogPartnera + "-" + GeneralInfo.OznakaNaplatnogUredjaja);
+            HistoryLog.SetFirstLine(Fiskal.Enums.QueryType.Receipt, GeneralInfo.BrOznDok + "-" + GeneralInfo.OznakaPoslovnogProstora + "-" + GeneralInfo.OznakaNaplatnogUredjaja);
         }
 
         private T[] GetInfo<T>(string line, int pc) where T : IPart, new()
@@ -192,7 +191,7 @@ namespace Fiskal.Output_structures
             {
                 BrOznRac = GeneralInfo.BrOznDok,
                 OznNapUr = GeneralInfo.OznakaNaplatnogUredjaja,
-                OznPosPr = GeneralInfo.OznakaPoslovnogPartnera
+                OznPosPr = GeneralInfo.OznakaPoslovnogProstora
             };
 
             List<PorezOstaloType> po = null;
@@ -207,7 +206,7 @@ namespace Fiskal.Output_structures
                 n = NaknadaArray.Select(p => p.GetNaknada()).ToList();
             }
 
-            ProtectionCode = Helpers.ZkiGenerator.GenerateZki(GeneralInfo.Oib, GeneralInfo.Datum, GeneralInfo.BrOznDok, GeneralInfo.OznakaPoslovnogPartnera, GeneralInfo.OznakaNaplatnogUredjaja, GeneralInfo.IznosUkupno);
+            ProtectionCode = Helpers.ZkiGenerator.GenerateZki(GeneralInfo.Oib, GeneralInfo.Datum, GeneralInfo.BrOznDok, GeneralInfo.OznakaPoslovnogProstora, GeneralInfo.OznakaNaplatnogUredjaja, GeneralInfo.IznosUkupno);
 
             return new RacunType
             {

@@ -80,8 +80,7 @@ namespace Fiskal.Parsing.Textline_data
                 BrOznDok = FiskStringXT.GetFiskValue( gl[4] );
 
                 parametarName = "OznakaPoslovnogProstora (parametar 6)";
-                // Parameter 6 is stored in OznakaPoslovnogPartnera.
-                OznakaPoslovnogPartnera = FiskStringXT.GetFiskValue( gl[5] );
+                OznakaPoslovnogProstora = FiskStringXT.GetFiskValue( gl[5] );
 
                 parametarName = "OznakaNaplatnogUredjaja (parametar 7)";
                 OznakaNaplatnogUredjaja = FiskStringXT.GetFiskValue( gl[6] );
@@ -174,7 +173,7 @@ namespace Fiskal.Parsing.Textline_data
 
         public string OznakaNaplatnogUredjaja { get; }
 
-        public string OznakaPoslovnogPartnera { get; }
+        public string OznakaPoslovnogProstora { get; }
 
         public OznakaSlijednostiType OznakaSlijednosti { get; }
 
